@@ -129,6 +129,7 @@ public class InventoryManager : MonoBehaviour
             SelectItem(nullItem);
         }
         Destroy(items[itemID]);
+        items.Remove(itemID);
     }
 
     public bool hasItem(string itemID)

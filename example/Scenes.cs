@@ -238,7 +238,7 @@ public static class Scenes
         foreach (var speaker in speakers.Skip(2))
         {
             var box = Obj(speaker + "Box", null, true, typeof(Image), typeof(DialogueBox)).GetComponent<DialogueBox>();
-            box.text = Label<Text>(speaker, box.transform);
+            box.text = Label<Text>(speaker + "Text", box.transform);
             manager.dialogueBoxes.Add(box);
         }
         manager.dialogueBoxes.AddRange(manager.dialogueBoxes.ToList());

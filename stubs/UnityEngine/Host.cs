@@ -52,7 +52,7 @@ namespace UnityEngine
         public static GameObject Find(string path)
         {
             var names = path.Split('/');
-            return components.OfType<Transform>().FirstOrDefault(t => !t.destroyed && !t.gameObject.prefab && t.gameObject.activeInHierarchy && Matches(t, names))?.gameObject;
+            return components.OfType<Transform>().FirstOrDefault(t => InScene(t) && Matches(t, names))?.gameObject;
         }
 
         static bool Matches(Transform t, string[] names)
@@ -101,7 +101,10 @@ namespace UnityEngine
             time = frame = 0;
         }
 
-        static bool Live(Component c) => c is Behaviour b && b.enabled && !c.destroyed && !c.gameObject.prefab && c.gameObject.activeInHierarchy;
+        /// <summary>Not destroyed, not a prefab, on an active object: what Find and messages reach.</summary>
+        internal static bool InScene(Component c) => !c.destroyed && !c.gameObject.prefab && c.gameObject.activeInHierarchy;
+
+        static bool Live(Component c) => c is Behaviour b && b.enabled && InScene(c);
 
         static void Load()
         {

@@ -28,7 +28,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
         public static T[] FindObjectsOfType<T>() where T : Object =>
-            Host.components.Where(c => !c.destroyed && !c.gameObject.prefab && c.gameObject.activeInHierarchy).OfType<T>().ToArray();
+            Host.components.Where(Host.InScene).OfType<T>().ToArray();
 
         /// <summary>Copies the object's GameObject with its components and children; fields that
         /// point into the copied hierarchy point to the copy.</summary>

@@ -132,13 +132,13 @@ public class ChatManager : MonoBehaviour
                     {
                         if(Split1[1].Contains("："))
                         {
-                            Split2 = Split1[1].Split('：');
+                            Split2 = Split1[1].Split(new[] { '：' }, 2);
                             Name[0].text = Split2[0].ToString();
                             Chat[0].text= Split2[1].ToString();       
                         }
                         else if(Split1[1].Contains(":"))
                         {
-                            Split2 = Split1[1].Split(':');
+                            Split2 = Split1[1].Split(new[] { ':' }, 2);
                             Name[0].text = Split2[0].ToString();
                             Chat[0].text= Split2[1].ToString();  
                         }
@@ -163,13 +163,13 @@ public class ChatManager : MonoBehaviour
 
                         if(Split1[1].Contains("："))
                         {
-                            Split2 = Split1[1].Split('：');
+                            Split2 = Split1[1].Split(new[] { '：' }, 2);
                             Name[1].text = Split2[0].ToString();
                             Chat[1].text= Split2[1].ToString();       
                         }
                         else if(Split1[1].Contains(":"))
                         {
-                            Split2 = Split1[1].Split(':');
+                            Split2 = Split1[1].Split(new[] { ':' }, 2);
                             Name[1].text = Split2[0].ToString();
                             Chat[1].text= Split2[1].ToString();  
                         }

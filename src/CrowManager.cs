@@ -63,10 +63,11 @@ public class CrowManager : MonoBehaviour
     {
         if (dialogueBegan)
         {
-            if (Input.GetMouseButtonDown(0))
+            if (Input.GetMouseButtonDown(0) && dialogueCounter != FindObjectOfType<DialogueManager>().CurrentDialogueIndex)
             {
-                // Index 8 grows the tree; index 12 enables the exit and grants Crystal4. Both are
-                // checked only on mouse down after the dialogue starts.
+                // Index 8 grows the tree; index 12 enables the exit and grants Crystal4. Each index is
+                // acted on once, at the first mouse down that finds it after the dialogue starts.
+                dialogueCounter = FindObjectOfType<DialogueManager>().CurrentDialogueIndex;
                 if (FindObjectOfType<DialogueManager>().CurrentDialogueIndex == 8)
                 {
                     Debug.Log("TRIGGER");

@@ -96,7 +96,7 @@ public class DialogueManager : MonoBehaviour
             }
             
             // $CharacterName:Dialogue
-            string[] tokens = line.Substring(1).Split(new[] { ':', '：' });
+            string[] tokens = line.Substring(1).Split(new[] { ':', '：' }, 2);
             if (!characters.Contains(tokens[0]))
             {
                 characterDialogueCount.Add(tokens[0], 0); // 0

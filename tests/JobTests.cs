@@ -139,10 +139,12 @@ public class JobTests
         Assert.True(Active("CrowMan"));
         Assert.False(Active("Crow"));
         Assert.Equal("第1", Get<Text>("CrowText").text);
-        Play(Clicks(12, 1.5f));
+        Play(Clicks(10, 1.5f) + "click; wait 0.1;" + Clicks(2, 1.5f));
         Assert.True(Object.FindObjectOfType<CrowManager>().treeAnimator.GetCurrentAnimatorStateInfo(0).IsName("Grow"));
         Assert.True(Active("Exit"));
-        Assert.True(Object.FindObjectOfType<InventoryManager>().hasItem("Crystal4"));
+        var inventory = Object.FindObjectOfType<InventoryManager>();
+        Assert.True(inventory.hasItem("Crystal4"));
+        Assert.Equal(3, inventory.contentTransform.childCount); // Laptop, Letter and one Crystal4, for a second click at 12
         Play("send CrowManager TimeToLeave; wait 1");
         Assert.True(GameManager.getProgress("Graveyard"));
         Assert.Equal("Scene3", Scene);

@@ -11,10 +11,8 @@ public class DialogueBox : MonoBehaviour
     // Start is called before the first frame update
     public void Start()
     {
-        Image temp = GetComponent<Image>();
-        temp.color *= new Color(1f, 1f, 1f, 0f);
-        Text temp1 = text;
-        temp1.color *= new Color(1f, 1f, 1f, 0f);
+        GetComponent<Image>().color *= new Color(1f, 1f, 1f, 0f);
+        text.color *= new Color(1f, 1f, 1f, 0f);
     }
     
     public void NewLine(string _text)
@@ -33,10 +31,8 @@ public class DialogueBox : MonoBehaviour
     
     public void OpenDialogue(string _text)
     {
-        Image temp = GetComponent<Image>();
-        temp.color *= new Color(1f, 1f, 1f, 0f);
-        Text temp1 = text;
-        temp1.color *= new Color(1f, 1f, 1f, 0f);
+        GetComponent<Image>().color *= new Color(1f, 1f, 1f, 0f);
+        text.color *= new Color(1f, 1f, 1f, 0f);
         
         System.Action trigger = () =>
         {

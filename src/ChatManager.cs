@@ -133,14 +133,14 @@ public class ChatManager : MonoBehaviour
                         if(Split1[1].Contains("："))
                         {
                             Split2 = Split1[1].Split(new[] { '：' }, 2);
-                            Name[0].text = Split2[0].ToString();
-                            Chat[0].text= Split2[1].ToString();       
+                            Name[0].text = Split2[0];
+                            Chat[0].text= Split2[1];       
                         }
                         else if(Split1[1].Contains(":"))
                         {
                             Split2 = Split1[1].Split(new[] { ':' }, 2);
-                            Name[0].text = Split2[0].ToString();
-                            Chat[0].text= Split2[1].ToString();  
+                            Name[0].text = Split2[0];
+                            Chat[0].text= Split2[1];  
                         }
                         ShowLine++;   
                         UIFadeInOutONE.instan.UI_FadeIn_Event();
@@ -164,14 +164,14 @@ public class ChatManager : MonoBehaviour
                         if(Split1[1].Contains("："))
                         {
                             Split2 = Split1[1].Split(new[] { '：' }, 2);
-                            Name[1].text = Split2[0].ToString();
-                            Chat[1].text= Split2[1].ToString();       
+                            Name[1].text = Split2[0];
+                            Chat[1].text= Split2[1];       
                         }
                         else if(Split1[1].Contains(":"))
                         {
                             Split2 = Split1[1].Split(new[] { ':' }, 2);
-                            Name[1].text = Split2[0].ToString();
-                            Chat[1].text= Split2[1].ToString();  
+                            Name[1].text = Split2[0];
+                            Chat[1].text= Split2[1];  
                         }
                         ShowLine++;
                         if(IsPreMain)UIFadeInOutONE.instan.UI_FadeOut_Event();

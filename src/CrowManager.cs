@@ -151,11 +151,11 @@ IEnumerator CrowTransform()
 
     yield return new WaitForSeconds(2);
 
-    System.Action transform = () => {
+    System.Action CrowTransform = () => {
         transformCrow();
     };
 
-    StartCoroutine(FindObjectOfType<FadeManager>().Fade(transform));
+    StartCoroutine(FindObjectOfType<FadeManager>().Fade(CrowTransform));
 
     // The dialogue starts 0.5 s after the fade begins, without waiting for it to finish.
     yield return new WaitForSeconds(0.5f);
